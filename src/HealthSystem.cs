@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HealthSystem : MonoBehaviour
+{
+
+    public int CurrentHp;
+
+}

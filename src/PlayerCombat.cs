@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerCombat : MonoBehaviour
+{
+
+    public static bool isDead;
+
+}

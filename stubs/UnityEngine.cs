@@ -251,6 +251,11 @@ namespace UnityEngine
             }
         }
 
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
         public Transform GetChild(int index)
         {
             return children[index];

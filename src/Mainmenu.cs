@@ -399,6 +399,7 @@ public class Mainmenu : MonoBehaviour
         {
             Soundobj.Play();
         }
+        AdsManager._instance.ShowRewardedVideo();
 
     }
 
@@ -411,6 +412,7 @@ public class Mainmenu : MonoBehaviour
         {
             Soundobj.Play();
         }
+        Googleleaderboard._instance.ShowLeaderboard();
 
     }
 

@@ -19,4 +19,10 @@ public class AdsManager : MonoBehaviour
     {
         Debug.Log("Ads: interstitial shown");
     }
+
+    public void ShowRewardedVideo()
+    {
+        Debug.Log("Ads: rewarded video plays to its end");
+        PlayerPrefs.SetInt("rewardvdo", 1);
+    }
 }

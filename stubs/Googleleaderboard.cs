@@ -15,4 +15,9 @@ public class Googleleaderboard : MonoBehaviour
     {
         Debug.Log("Leaderboard: sign-in asked");
     }
+
+    public void ShowLeaderboard()
+    {
+        Debug.Log("Leaderboard: shown");
+    }
 }

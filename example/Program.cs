@@ -19,9 +19,7 @@ public static class Program
         }
     }
 
-    /// <summary>
-    /// Registers the scenes by build index and opens scene 0; prefsFile, when given, keeps PlayerPrefs.
-    /// </summary>
+    // Registers the scenes by build index and opens scene 0.
     public static void Start(string prefsFile)
     {
         if (prefsFile != null)
@@ -32,9 +30,7 @@ public static class Program
         Do("load 0");
     }
 
-    /// <summary>
-    /// Carries out one command, then runs a frame and prints the screen.
-    /// </summary>
+    // Carries out one command, then runs a frame and prints the screen.
     public static void Do(string line)
     {
         var command = line.Split(' ')[0];
@@ -120,9 +116,14 @@ public static class Program
         return go;
     }
 
+    static string[] Five(string prefix)
+    {
+        return Enumerable.Range(0, 5).Select(i => prefix + i).ToArray();
+    }
+
     static GameObject[] Many(string prefix, GameObject parent, bool active)
     {
-        return Enumerable.Range(0, 5).Select(i => Make(prefix + i, parent, active)).ToArray();
+        return Five(prefix).Select(n => Make(n, parent, active)).ToArray();
     }
 
     static Text Label(string name, GameObject parent, string text = "")
@@ -143,11 +144,6 @@ public static class Program
     static Sprite[] Art(params string[] names)
     {
         return names.Select(n => new Sprite { name = n }).ToArray();
-    }
-
-    static Sprite[] Art(string prefix)
-    {
-        return Art(Enumerable.Range(0, 5).Select(i => prefix + i).ToArray());
     }
 
     /// <summary>
@@ -182,7 +178,7 @@ public static class Program
         m.characters = m.Charanim = Make("Characters", canvas, false);
         m.charactersobj = fighters.Select(n => Make(n, m.characters, false)).ToArray();
         m.Characternames = fighters;
-        m.Characterbio = new[] { "A street fighter from the docks.", "Fast kicks, faster feet.", "Hits slow, hits hard." };
+        m.Characterbio = new[] { "Boxer.", "Kicker.", "Wrestler." };
         m.characterprice = new[] { 0, 300, 800 };
         m.Characternametxt = Label("Name", m.Panels[0]);
         m.Infocharacter = Label("Bio", m.Panels[0]);
@@ -197,10 +193,10 @@ public static class Program
         {
             level.AddComponent<Image>();
         }
-        m.Levels0 = Art("Mode0-Level");
-        m.Levels1 = Art("Mode1-Level");
-        m.Levels2 = Art("Mode2-Level");
-        m.Levels3 = Art("Mode3-Level");
+        m.Levels0 = Art(Five("Mode0-Level"));
+        m.Levels1 = Art(Five("Mode1-Level"));
+        m.Levels2 = Art(Five("Mode2-Level"));
+        m.Levels3 = Art(Five("Mode3-Level"));
     }
 
     /// <summary>

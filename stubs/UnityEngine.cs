@@ -29,23 +29,16 @@ namespace UnityEngine
         public static void Destroy(Object o)
         {
             o.destroyed = true;
+            var c = o as Component;
             var go = o as GameObject;
-            if (o is Component)
+            if (c != null)
             {
-                ((Component)o).gameObject.components.Remove((Component)o);
+                c.gameObject.components.Remove(c);
             }
-            else if (go != null)
+            else
             {
                 go.transform.parent = null;
-                Engine.roots.Remove(go);
-                foreach (var c in go.components.ToList())
-                {
-                    Destroy(c);
-                }
-                foreach (var child in go.transform.children.ToList())
-                {
-                    Destroy(child.gameObject);
-                }
+                go.transform.children.ToList().ForEach(t => Destroy(t.gameObject));
             }
         }
 
@@ -203,11 +196,6 @@ namespace UnityEngine
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         }
 
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
@@ -308,9 +296,7 @@ namespace UnityEngine
         DontRequireReceiver
     }
 
-    /// <summary>
-    /// Saved values as key=value lines in the file Load names, else in memory only.
-    /// </summary>
+    // Saved values as key=value lines in the file Load names, else in memory only.
     public static class PlayerPrefs
     {
         static Dictionary<string, int> values = new Dictionary<string, int>();
@@ -385,9 +371,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>
-        /// Scene builders by build index, as the build settings list the scenes.
-        /// </summary>
+        // Scene builders by build index, as the build settings list the scenes.
         public static Action[] levels;
         public static bool quit;
 
@@ -408,54 +392,34 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Records what OnGUI draws this frame; Button is true in the frame after its label is clicked.
-    /// </summary>
+    // Records what OnGUI draws this frame; Button is true in the frame after its label is clicked.
     public static class GUILayout
     {
         public static List<string> lines = new List<string>();
         public static string clicked;
-        static string row;
-
-        static void Draw(string text)
-        {
-            if (row == null)
-            {
-                lines.Add(text);
-            }
-            else
-            {
-                row += text + " ";
-            }
-        }
 
         public static void Label(string text)
         {
-            Draw(text);
+            lines.Add(text);
         }
 
         public static bool Button(string text)
         {
-            Draw("[" + text + "]");
+            lines.Add("[" + text + "]");
             return text == clicked;
         }
 
         public static void BeginHorizontal()
         {
-            row = "";
         }
 
         public static void EndHorizontal()
         {
-            lines.Add(row.Trim());
-            row = null;
         }
     }
 
-    /// <summary>
-    /// Stand-in for the Android Java bridge: remembers the calls made on an object, and
-    /// startActivity prints the intent it is given.
-    /// </summary>
+    // Stand-in for the Android Java bridge: remembers the calls made on an object, and
+    // startActivity prints the intent it is given.
     public class AndroidJavaObject
     {
         public string className;
@@ -495,9 +459,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// The stand-in's own frame loop and scene list, driven by the host.
-    /// </summary>
+    // The stand-in's own frame loop and scene list, driven by the host.
     public static class Engine
     {
         public const float frame = 1f / 32;
@@ -508,16 +470,12 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Active()
         {
-            var stack = new Stack<GameObject>(roots.Where(go => go.activeSelf).Reverse());
-            while (stack.Count > 0)
-            {
-                var go = stack.Pop();
-                yield return go;
-                foreach (var child in go.transform.children.Where(t => t.gameObject.activeSelf).Reverse())
-                {
-                    stack.Push(child.gameObject);
-                }
-            }
+            return roots.ToList().SelectMany(Tree);
+        }
+
+        static IEnumerable<GameObject> Tree(GameObject go)
+        {
+            return go.activeSelf ? go.transform.children.ToList().SelectMany(t => Tree(t.gameObject)).Prepend(go) : new GameObject[0];
         }
 
         public static List<MonoBehaviour> Behaviours()
@@ -525,10 +483,7 @@ namespace UnityEngine
             return Active().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
         }
 
-        /// <summary>
-        /// Runs Awake once on each behaviour of go and its children that is active, unless a scene
-        /// is being built, which wakes all of them when it is done.
-        /// </summary>
+        // Awake runs once a behaviour is active, or once the scene being built is done.
         internal static void Wake(GameObject go)
         {
             if (loading || !go.activeInHierarchy)
@@ -562,10 +517,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Calls the method of that name, public or not, with value where it takes one; an
-        /// exception is logged, as Unity does. False when b has no such method.
-        /// </summary>
+        // Logs an exception, as Unity does; false when b has no such method.
         public static bool Call(MonoBehaviour b, string method, object value)
         {
             var m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -599,7 +551,7 @@ namespace UnityEngine
             foreach (var i in invokes.Where(i => i.Item3 <= now).ToList())
             {
                 invokes.Remove(i);
-                if (i.Item1)
+                if (i.Item1.gameObject)
                 {
                     Call(i.Item1, i.Item2, null);
                 }

@@ -123,7 +123,8 @@ public class iTween : MonoBehaviour
         elapsed += Time.deltaTime;
         if (elapsed < time)
         {
-            Value = from + (to - from) * Ease(elapsed / time);
+            var eased = Ease(elapsed / time);
+            Value = from * (1 - eased) + to * eased;
             return;
         }
         Value = to;

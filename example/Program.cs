@@ -188,7 +188,7 @@ public static class Program
         m.Errortext = Label("Error", m.Panels[0], "Not enough coins").gameObject;
         m.Errortext.SetActive(false);
         m.Modes = Enumerable.Range(0, 4).Select(i => Lockable("Mode" + i, m.Panels[1])).ToArray();
-        m.Levels = Enumerable.Range(0, 5).Select(i => Lockable("Level" + i, m.Panels[2])).ToArray();
+        m.Levels = Five("Level").Select(n => Lockable(n, m.Panels[2])).ToArray();
         foreach (var level in m.Levels)
         {
             level.AddComponent<Image>();

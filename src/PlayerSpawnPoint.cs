@@ -93,7 +93,7 @@ public class PlayerSpawnPoint : MonoBehaviour
             // The fighter's Animator is expected on its first child.
             oldplayer.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("Death", false);
             oldplayer.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("DeadIdle", true);
-            oldplayer.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("DeadIdle", false);
+            Invoke("resetDeadIdle", 0.1f);
             PlayerMovement._playerinstance.Deathtrue();
             PlayerCombat.isDead = false;
             if (UI != null)
@@ -107,6 +107,12 @@ public class PlayerSpawnPoint : MonoBehaviour
         {
             Givelife();
         }
+    }
+
+    // Clears DeadIdle once the Animator has had a frame to see it set.
+    void resetDeadIdle()
+    {
+        oldplayer.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("DeadIdle", false);
     }
 
     private void loadlifeplayer(GameObject playerPrefab)

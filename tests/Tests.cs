@@ -284,6 +284,9 @@ public class Tests
         controls.transform.GetChild(1).gameObject.SetActive(false);
         Time.timeScale = 0;
         Do("Givelife");
+        Assert.True(animator.GetBool("DeadIdle"));
+        Do("wait 0.1");
+        Assert.False(animator.GetBool("DeadIdle"));
         Assert.Equal(20, fighter.GetComponent<HealthSystem>().CurrentHp);
         Assert.False(animator.GetBool("Death") || PlayerCombat.isDead);
         Assert.Equal(UNITSTATE.IDLE, fighter.GetComponent<UnitState>().currentState);

@@ -254,10 +254,10 @@ public class Mainmenu : MonoBehaviour
         {
             Buybtn[0].SetActive(false);
             Buybtn[1].SetActive(true);
-            characterpricetxt.text = "Coins : " + characterprice[characterindex] + "";
+            characterpricetxt.text = "Coins : " + characterprice[characterindex];
         }
-        Characternametxt.text = Characternames[characterindex] + "";
-        Infocharacter.text = Characterbio[characterindex] + "";
+        Characternametxt.text = Characternames[characterindex];
+        Infocharacter.text = Characterbio[characterindex];
 
     }
     public void backcharacter()
